@@ -55,8 +55,8 @@ public class Events : MonoBehaviour {
 	public void LoadMapById(int name) {
 		PlayerPrefs.SetInt ("map", name);
 
-		// The menu scene has no Player, so the lookup throws; the catch lets loading go ahead
-		// without touching the saved loadout.
+		// The menu scene has no Player, so the lookup gives null and reading it throws; the catch
+		// lets loading go ahead without touching the saved loadout.
 		try {
 			GameObject player = GameObject.FindGameObjectWithTag("Player");
 
@@ -85,7 +85,7 @@ public class Events : MonoBehaviour {
 
 			PlayerPrefs.SetString("weapon", currentWeaponName);
 			PlayerPrefs.SetInt("hp", hp);
-		} catch(UnityException e) {
+		} catch(System.Exception e) {
 			print(e.Message);
 		}
 

@@ -77,8 +77,22 @@ void Awake(){
 menu=GameObject.FindGameObjectWithTag("Menu");
 }
 void Start(){
+	// The loadout that Events stored (ResetSaveData, LoadMapById); a key never stored leaves the
+	// scene's value.
+	weapons[0].clipSize=PlayerPrefs.GetInt("pistolClipSize",weapons[0].clipSize);
+	weapons[0].clips=PlayerPrefs.GetInt("pistols",weapons[0].clips);
+	weapons[1].clipSize=PlayerPrefs.GetInt("rifleClipSize",weapons[1].clipSize);
+	weapons[1].clips=PlayerPrefs.GetInt("rifleClips",weapons[1].clips);
+	weapons[2].clipSize=PlayerPrefs.GetInt("shotgunClipSize",weapons[2].clipSize);
+	weapons[2].clips=PlayerPrefs.GetInt("shotgunClips",weapons[2].clips);
+	hp=PlayerPrefs.GetInt("hp",hp);
+	string stored=PlayerPrefs.GetString("weapon","");
 	//Цикл проверки оружия
 	foreach (Weapon w in weapons) {
+		if (stored != "") {
+			w.current = w.name == stored;
+			w.enabled |= w.current;
+		}
 		//Если оружие помечено как текущее - переключаемся на него при старте уровня
 		if (w.current) {
 			// switchWeapon ignores a disabled weapon, so a current flag on a disabled one leaves
