@@ -267,8 +267,9 @@ public void reloadWeapon ()
 				if(w<0){
 					w=weapons.Length-1;
 				}
-				// This steps past disabled slots, wrapping around at both ends.
-				while(!weapons[w].enabled){
+				// This steps past disabled slots, wrapping around at both ends, and stops back at the
+				// current slot when no other is enabled.
+				while(!weapons[w].enabled&&w!=weaponIndex){
 					w--;
 					if(w<0){
 						w=weapons.Length-1;
@@ -283,7 +284,7 @@ public void reloadWeapon ()
 				if(w>weapons.Length-1){
 					w=0;
 				}
-				while(!weapons[w].enabled){
+				while(!weapons[w].enabled&&w!=weaponIndex){
 					w++;
 					if(w>weapons.Length-1){
 					w=0;
@@ -426,7 +427,9 @@ public void reloadWeapon ()
 			//Игрок погиб - камера падает как физическое тело
 			Save ();
 			hp = 0;
-			currentWeapon.enabled = false;
+			if (currentWeapon != null) {
+				currentWeapon.enabled = false;
+			}
 			Destroy (currentModel);
 			Camera.main.gameObject.AddComponent<Rigidbody>();
 			Camera.main.gameObject.GetComponent<Rigidbody>().drag = 2f;
@@ -530,6 +533,12 @@ public void reloadWeapon ()
 				break;
 			}
 		}
+		//Убираем прицел снайперской винтовки, если меняем её
+		if(currentWeapon!=null&&currentWeapon.type==weaponType.sniper){
+			drawSniper=false;
+			Camera.main.fieldOfView=60;
+			GameObject.FindGameObjectWithTag("WeaponCamera").GetComponent<Camera>().enabled=true;
+		}
 		//Сменяем значки в левом углу экрана
 		weaponIcon.sprite=wpn.icon;
 		//Сохраняем оружие в качестве текущего
@@ -566,9 +575,7 @@ public void reloadWeapon ()
 						//В зависимости от тэга хитбокса производим урон в зависимости от наносимого урона.
 						switch (hit.collider.tag) {
 						case "zm_head":
-										// The cast binds before the multiplication, so damage 2.7
-										// deals 2 * 10 = 20 to the head, not 27.
-										z.applyDamage ((int)currentWeapon.damage * 10);
+										z.applyDamage ((int)(currentWeapon.damage * 10));
 										
 										go = (GameObject)Instantiate (bloodEffect, hit.point, Quaternion.LookRotation (hit.normal));
 										go.transform.up = hit.normal;
@@ -614,7 +621,7 @@ public void reloadWeapon ()
 										if (rBody != null)
 										{
                        // Направление силы
-                      Vector3 force = (hit.collider.transform.TransformDirection(hit.transform.right));
+                      Vector3 force = ray.direction;
                       
                        // Добавим силу объекту в зависимости от наносимого урона
 					   if(currentWeapon.type!=weaponType.shotgun){

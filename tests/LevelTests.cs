@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityStandardAssets.Characters.FirstPerson;
 using UnityStandardAssets.Utility;
@@ -41,6 +42,10 @@ public class LevelTests : Play {
 		play ("Next", "", "");
 		Assert.Equal ("Pistol", wc.currentWeapon.name);
 		play ("Prev", "", "");
+		Assert.Equal ("Knife", wc.currentWeapon.name);
+		foreach (weapon_controller.Weapon w in wc.weapons)
+			w.enabled = false;
+		Assert.True (Task.Run (() => play ("Next", "", "Prev")).Wait (10000));
 		Assert.Equal ("Knife", wc.currentWeapon.name);
 	}
 
@@ -87,7 +92,9 @@ public class LevelTests : Play {
 		string screen = play ("Fire");
 		Assert.Contains ("created Dirt", screen);
 		Assert.Contains ("created BulletMark", screen);
-		Assert.Equal (3000, find ("Crate").GetComponent<Rigidbody> ().force.x);
+		Vector3 force = find ("Crate").GetComponent<Rigidbody> ().force;
+		Assert.InRange (force.x, -20, 20);
+		Assert.InRange (force.z, 2990, 3000);
 	}
 
 	[Fact]
@@ -145,6 +152,10 @@ public class LevelTests : Play {
 		Assert.False (GameObject.FindGameObjectWithTag ("WeaponCamera").GetComponent<Camera> ().enabled);
 		play ("");
 		Assert.True (GameObject.FindGameObjectWithTag ("WeaponCamera").GetComponent<Camera> ().enabled);
+		screen = play ("Aim", "Aim", "Aim Alpha2", "");
+		Assert.DoesNotContain ("sniperScope", screen.Substring (screen.LastIndexOf ("screen:")));
+		Assert.Equal (60, Camera.main.fieldOfView);
+		Assert.True (GameObject.FindGameObjectWithTag ("WeaponCamera").GetComponent<Camera> ().enabled);
 	}
 
 	[Fact]
@@ -178,6 +189,12 @@ public class LevelTests : Play {
 		Assert.NotNull (Camera.main.GetComponent<Rigidbody> ());
 		Assert.False (wc.GetComponent<FirstPersonController> ().enabled);
 		Assert.Equal (CursorLockMode.None, Cursor.lockState);
+		Game.Load (1);
+		foreach (weapon_controller.Weapon w in player.weapons)
+			w.current = false;
+		play ("", "damage 100");
+		Assert.NotNull (Camera.main.GetComponent<Rigidbody> ());
+		Assert.False (player.GetComponent<FirstPersonController> ().enabled);
 	}
 
 	[Fact]
