@@ -161,14 +161,6 @@ namespace UnityEngine {
 			get { return Vector3.up; }
 			set { }
 		}
-
-		public Vector3 right {
-			get { return Vector3.right; }
-		}
-
-		public Vector3 TransformDirection (Vector3 direction) {
-			return direction;
-		}
 	}
 
 	public class Behaviour : Component {
