@@ -52,8 +52,8 @@ public class Events : MonoBehaviour {
 	/// Stores the map index so ContinueGame can load it, then copies the player's hp, ammo and
 	/// current weapon into PlayerPrefs for the next level.
 	/// </summary>
-	public void LoadMapById(int name) {
-		PlayerPrefs.SetInt ("map", name);
+	public void LoadMapById(int id) {
+		PlayerPrefs.SetInt ("map", id);
 
 		// The menu scene has no Player, so the lookup gives null and reading it throws; the catch
 		// lets loading go ahead without touching the saved loadout.
@@ -92,7 +92,7 @@ public class Events : MonoBehaviour {
 		Time.timeScale = 1.0f;
 		AudioListener.pause = false;
 		loading = true;
-		Application.LoadLevel (name);
+		Application.LoadLevel (id);
 	}
 
 	/// <summary>

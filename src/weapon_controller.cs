@@ -145,10 +145,10 @@ void FixedUpdate(){
 						currentWeapon.clipSize+=1;
 						currentWeapon.clips-=1;
 						currentWeapon.need-=1;
-						AudioSource sAuidio=currentWeapon.position.gameObject.GetComponent<AudioSource>();
-						sAuidio.clip=currentWeapon.reloadSound;
-						if(!sAuidio.isPlaying){
-						sAuidio.Play();
+						AudioSource sAudio=currentWeapon.position.gameObject.GetComponent<AudioSource>();
+						sAudio.clip=currentWeapon.reloadSound;
+						if(!sAudio.isPlaying){
+						sAudio.Play();
 						}
 						//Если при этом обойма ещё не полная - то вычитаем количество патрон из запасной обоймы, таким образом проигрывая количество анимаций таскания патронов в магазин
 					}else if(!currentModel.GetComponent<Animation>().isPlaying){
