@@ -511,7 +511,7 @@ public void reloadWeapon ()
 		if(canChange && change&&wpn!=null && wpn != currentWeapon && wpn.enabled){
 			if(currentModel!=null){
 		//Удаляем текущую модель при смене оружия
-		Destroy((currentModel.gameObject));
+		Destroy(currentModel);
 			}
 		//Инстанциируем новую модель для производства анимаций
 		GameObject m= (GameObject)Instantiate(wpn.model,wpn.position.position,
