@@ -5,7 +5,7 @@ using UnityStandardAssets.Characters.FirstPerson;
 using UnityStandardAssets.Utility;
 using Xunit;
 
-// Jobs 10 to 19, in a level as a player plays it, and the rules that they rest on.
+// A level as a player plays it, and the rules that it rests on.
 public class LevelTests : Play {
 	static zombie_controller zombie {
 		get { return find ("Zombie").GetComponent<zombie_controller> (); }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 9: the menu's buttons and loading levels.
+// The menu's buttons and loading levels.
 public class MenuTests : Play {
 	[Fact]
 	public void LabelsFollowTheStoredLanguage () {
